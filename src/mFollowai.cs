@@ -80,6 +80,7 @@ public class mFollowai : MonoBehaviour {
         for (var i = 0; i < objects; i++)
         {
             obj[i] = (GameObject)Instantiate(segmentObj, new Vector3(i, i, 0), Quaternion.identity);
+            obj[i].transform.parent = transform;
 			((LineRenderer)obj[i].GetComponent(typeof(LineRenderer))).material.color = EnnColl;
 			
 			MeshColor mc = (MeshColor)obj[i].GetComponent(typeof(MeshColor));
@@ -163,8 +164,8 @@ public class mFollowai : MonoBehaviour {
 		}
     }
 	/// <summary>
-	/// Grows the centipede by one and scores a point. The whole segment array is rebuilt, so old
-	/// segment objects are no longer tracked here.
+	/// Grows the centipede by one and scores a point. The whole segment array is rebuilt; the old
+	/// segment objects remove themselves on Rebirthai.
 	/// </summary>
 	public void eat(){
 		objects++;
@@ -174,6 +175,7 @@ public class mFollowai : MonoBehaviour {
 		if(objects >= 3)gameObject.BroadcastMessage("Rebirthai");
 			for(var i = 0; i < objects; i++){
 			obj[i] = (GameObject)Instantiate(segmentObj, new Vector3(i, i, 0), Quaternion.identity);
+			obj[i].transform.parent = transform;
 			((LineRenderer)obj[i].GetComponent(typeof(LineRenderer))).material.color = EnnColl;
 				MeshColor mc = (MeshColor)obj[i].GetComponent(typeof(MeshColor));
 				mc.scx = EnnColl.r;
@@ -196,6 +198,7 @@ public class mFollowai : MonoBehaviour {
 			
 			for(var i = 0; i < objects; i++){
 				obj[i] = (GameObject)Instantiate(segmentObj, new Vector3(i, i, 0), Quaternion.identity);
+				obj[i].transform.parent = transform;
 				((AnimatedTiledTexture)obj[i].GetComponent(typeof(AnimatedTiledTexture))).place = i;
 				((LineRenderer)obj[i].GetComponent(typeof(LineRenderer))).material.color = EnnColl;
 				MeshColor mc = (MeshColor)obj[i].GetComponent(typeof(MeshColor));
