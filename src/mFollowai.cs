@@ -122,7 +122,7 @@ public class mFollowai : MonoBehaviour {
 		if (Input.GetKey("1")){
 				// The lower bound keeps the spacing above 0.10 so segments never collapse onto one
 				// another.
-				if(segLength > 0.10f)segLength -= 0.01f;
+				if(segLength - 0.01f > 0.10f)segLength -= 0.01f;
 			}
 			
 		if (Input.GetKey("2"))

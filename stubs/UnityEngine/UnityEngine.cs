@@ -40,11 +40,12 @@ namespace UnityEngine {
 
 		public GameObject (string name) {
 			this.name = name;
-			transform = AddComponent<Transform>();
+			transform = (Transform)AddComponent(typeof(Transform));
 			scene.Add(this);
 		}
-		public T AddComponent<T> () where T : Component, new() {
-			var c = new T { gameObject = this };
+		public Component AddComponent (Type type) {
+			var c = (Component)Activator.CreateInstance(type);
+			c.gameObject = this;
 			components.Add(c);
 			return c;
 		}
