@@ -1,5 +1,8 @@
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -205,5 +208,31 @@ public class GameTests {
 		AllColoured(me.gameObject, picked);
 		Run("click Resume", "eat ai3me");
 		AllColoured(me.gameObject, picked);
+	}
+
+	static string WorldScoresFromPort (int port) {
+		((Highscore1)GameObject.Find("Main Camera").GetComponent(typeof(Highscore1))).url = "http://localhost:" + port + "/";
+		return Run("key escape", "click WorldScores", "");
+	}
+	static int FreePort () {
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return port;
+	}
+
+	[Fact]
+	public void WorldScoresShowWhatTheScoreServerServes () {
+		var port = FreePort();
+		File.WriteAllText("scores.txt", "AAA 7\nBBB 4");
+		new Thread(() => ScoreServer.Main(new[] { "http://localhost:" + port + "/", "scores.txt" })) { IsBackground = true }.Start();
+		while(new WWW("http://localhost:" + port + "/").error != null) Thread.Sleep(100);
+		Assert.Contains("AAA 7\nBBB 4", WorldScoresFromPort(port));
+	}
+
+	[Fact]
+	public void WorldScoresShowTheErrorWhenTheFetchFails () {
+		Assert.Contains("Connection refused", WorldScoresFromPort(FreePort()));
 	}
 }
