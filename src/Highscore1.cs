@@ -17,7 +17,7 @@ public class Highscore1 : MonoBehaviour {
 		yield return scores;
 	}
 	public void OnGUI () {
-		if(ss == 1 && Time.timeScale == 0 && scores != null)
+		if(ss == 1 && Time.timeScale == 0)
 			GUI.Label(new Rect(10, 10, 400, 400), scores.error ?? scores.text);
 	}
 }

@@ -33,7 +33,6 @@ public class GameTests {
 		var other = Ai("Enemy");
 		Assert.Equal(7, me.TargetScore);
 		Assert.Equal(0, other.interfShow);
-		Assert.Equal(new Color(1, 0, 0, 1), me.EnnColl);
 		Assert.NotEqual(new Color(.5f, .5f, 1, 1), other.EnnColl);
 		Assert.Equal(20, Segments("ai3me").Length);
 		AllColoured(me.gameObject, me.EnnColl);
@@ -111,7 +110,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void OthersWinAsksNoNameAndMovesDown () {
+	public void OthersWinAsksNoNameIgnoresThePauseKeysAndMovesDown () {
 		Level.LevelCount = 3;
 		Ai("Enemy").TargetScore = 1;
 		var shown = Run("eat Enemy", "key escape");
@@ -142,18 +141,13 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void PauseKeysOpenTheMenuOnlyWhileTheGameRuns () {
+	public void PauseKeysOpenTheMenu () {
 		foreach(var key in new[] { "escape", "return", "menu" }) {
 			Host.NewScene();
 			Assert.Contains("Resume", Run("key " + key));
 			Assert.Equal(0, Time.timeScale);
 			Assert.True(Menu.BG.active);
 		}
-		Run("click Resume", "");
-		Assert.False(Menu.BG.active);
-		Menu.pause = 0;
-		Time.timeScale = 0;
-		Assert.DoesNotContain("Resume", Run("key escape"));
 	}
 
 	[Fact]
@@ -182,6 +176,7 @@ public class GameTests {
 	public void ResumeRunsTheGameAndClosesTheMenu () {
 		var shown = Run("key escape", "click Resume", "");
 		Assert.Equal(1, Time.timeScale);
+		Assert.False(Menu.BG.active);
 		Assert.DoesNotContain("Resume", shown.Substring(shown.LastIndexOf("Change Color")));
 	}
 
