@@ -100,6 +100,11 @@ namespace UnityEngine {
 	public class LineRenderer : Renderer {
 		public Vector3[] positions = new Vector3[2];
 		public void SetPosition (int index, Vector3 position) { positions[index] = position; }
+		internal override Object Copy () {
+			var l = (LineRenderer)base.Copy();
+			l.positions = (Vector3[])positions.Clone();
+			return l;
+		}
 	}
 
 	public class AudioClip : Object { }
