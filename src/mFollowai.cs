@@ -27,6 +27,7 @@ public class mFollowai : MonoBehaviour {
 	public int messy = 1;
 	
 	public Transform head;
+	private Transform objectt; //this frame's head instance
 	public GameObject brain;
 	public GameObject MouseWorldPos;
 		
@@ -106,9 +107,9 @@ public class mFollowai : MonoBehaviour {
 		posit.x = brain.transform.position.x;
 		MouseWorldPos.transform.position = posit;
 
-		Transform objectt;
-		// A new head instance is spawned every frame and parented here; the count grows with play
-		// time.
+		// A new head instance is spawned every frame and parented here; the last frame's one goes,
+		// so only one stands.
+		if(objectt != null)Destroy(objectt.gameObject);
 		objectt = (Transform)Instantiate(head, new Vector3(MouseWorldPos.transform.position.x, MouseWorldPos.transform.position.y, 10), Quaternion.identity);
 		objectt.parent = transform;
 

@@ -50,6 +50,7 @@ public class GameTests {
 		for(var i = 1; i < 19; i++) Assert.Equal(0.8f, Distance(segs[i], segs[i - 1]), 3);
 		Assert.Equal(segs[18], segs[19]);
 		Assert.Equal(segs[18], me.segmentObjend.transform.position);
+		Assert.Single(me.transform.children, c => c.gameObject.name == "head print(Clone)");
 
 		Run("key 1");
 		Assert.Equal(0.79f, me.segLength, 4);
