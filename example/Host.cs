@@ -75,7 +75,7 @@ public static class Host {
 		return part;
 	}
 
-	static mFollowai Ai (string name) { return (mFollowai)GameObject.Find(name).GetComponent(typeof(mFollowai)); }
+	public static mFollowai Ai (string name) { return (mFollowai)GameObject.Find(name).GetComponent(typeof(mFollowai)); }
 	static float Number (string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
 	// One command, then one frame; returns what the frame showed.

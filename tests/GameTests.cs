@@ -15,7 +15,6 @@ public class GameTests {
 	}
 
 	static string Run (params string[] commands) { return string.Concat(commands.Select(Host.Run)); }
-	static mFollowai Ai (string name) { return (mFollowai)GameObject.Find(name).GetComponent(typeof(mFollowai)); }
 	static LevelStuff Level { get { return (LevelStuff)GameObject.Find("KeepThis").GetComponent(typeof(LevelStuff)); } }
 	static restartlevel Menu { get { return (restartlevel)GameObject.Find("Menu").GetComponent(typeof(restartlevel)); } }
 	static Component[] Segments (string name) { return GameObject.Find(name).GetComponentsInChildren(typeof(AnimatedTiledTexture)); }
@@ -29,8 +28,8 @@ public class GameTests {
 		Level.ScoreNeeded = 7;
 		Level.mess = 0;
 		Run("key escape", "click New Game", "");
-		var me = Ai("ai3me");
-		var other = Ai("Enemy");
+		var me = Host.Ai("ai3me");
+		var other = Host.Ai("Enemy");
 		Assert.Equal(7, me.TargetScore);
 		Assert.Equal(0, other.interfShow);
 		Assert.NotEqual(new Color(.5f, .5f, 1, 1), other.EnnColl);
@@ -42,7 +41,7 @@ public class GameTests {
 	[Fact]
 	public void ChainFollowsTheBrainAndKeysChangeSpacingAndGravity () {
 		Run("move ai3me 3 2", "");
-		var me = Ai("ai3me");
+		var me = Host.Ai("ai3me");
 		var mouse = me.MouseWorldPos.transform.position;
 		Assert.Equal((3f, 2f), (mouse.x, mouse.y));
 		var segs = Segments("ai3me").Select(s => s.transform.position).ToArray();
@@ -74,7 +73,7 @@ public class GameTests {
 		System.Console.SetOut(sound);
 		Run("eat ai3me");
 		Assert.Contains("sound: eat", sound.ToString());
-		Assert.Equal((21, 1), (Ai("ai3me").objects, Ai("ai3me").t));
+		Assert.Equal((21, 1), (Host.Ai("ai3me").objects, Host.Ai("ai3me").t));
 		var segs = Segments("ai3me");
 		Assert.Equal(21, segs.Length);
 		Assert.Equal(Enumerable.Range(0, 21), segs.Select(s => ((AnimatedTiledTexture)s).place));
@@ -83,18 +82,18 @@ public class GameTests {
 	[Fact]
 	public void EatenShrinksDownToThreeSegments () {
 		Run("eaten ai3me");
-		Assert.Equal((19, -1), (Ai("ai3me").objects, Ai("ai3me").t));
+		Assert.Equal((19, -1), (Host.Ai("ai3me").objects, Host.Ai("ai3me").t));
 		Assert.Equal(19, Segments("ai3me").Length);
 		for(var i = 0; i < 16; i++) Run("eaten ai3me");
 		Run("eaten ai3me");
-		Assert.Equal((3, -17), (Ai("ai3me").objects, Ai("ai3me").t));
+		Assert.Equal((3, -17), (Host.Ai("ai3me").objects, Host.Ai("ai3me").t));
 		Assert.Equal(3, Segments("ai3me").Length);
 	}
 
 	[Fact]
 	public void PlayersWinAsksTheNameRecordsTheBestOnceAndMovesUp () {
 		Level.LevelCount = 3;
-		Ai("ai3me").TargetScore = 1;
+		Host.Ai("ai3me").TargetScore = 1;
 		var shown = Run("eat ai3me");
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("Player won!", shown);
@@ -107,13 +106,13 @@ public class GameTests {
 		Run("click New Level", "");
 		Assert.Equal(6, Level.LevelCount);
 		Assert.Equal(1, Time.timeScale);
-		Assert.Equal(0, Ai("ai3me").t);
+		Assert.Equal(0, Host.Ai("ai3me").t);
 	}
 
 	[Fact]
 	public void OthersWinAsksNoNameIgnoresThePauseKeysAndMovesDown () {
 		Level.LevelCount = 3;
-		Ai("Enemy").TargetScore = 1;
+		Host.Ai("Enemy").TargetScore = 1;
 		var shown = Run("eat Enemy", "key escape");
 		Assert.Contains("Enemy won!", shown);
 		Assert.DoesNotContain("Enter your name!!", shown);
@@ -125,19 +124,19 @@ public class GameTests {
 	[Fact]
 	public void ScoreShowsWithTheInterfaceOrWhilePaused () {
 		Assert.Contains("Player 0", Run(""));
-		Ai("ai3me").interfShow = 0;
+		Host.Ai("ai3me").interfShow = 0;
 		Assert.DoesNotContain("Player 0", Run(""));
 		Assert.Contains("Player 0", Run("key escape", ""));
 	}
 
 	[Fact]
 	public void SavedColourGoesOnThePlayerAndInterfFollowsMess () {
-		Assert.Equal(new Color(1, 0, 0, 1), Ai("ai3me").EnnColl);
+		Assert.Equal(new Color(1, 0, 0, 1), Host.Ai("ai3me").EnnColl);
 		Assert.Equal(0, Menu.Interf);
 		PlayerPrefs.SetFloat("Player colorg", 0.5f);
 		Level.mess = 0;
 		Run("key escape", "click New Game", "");
-		Assert.Equal(new Color(0, 0.5f, 0, 1), Ai("ai3me").EnnColl);
+		Assert.Equal(new Color(0, 0.5f, 0, 1), Host.Ai("ai3me").EnnColl);
 		Assert.Equal(1, Menu.Interf);
 	}
 
@@ -188,8 +187,8 @@ public class GameTests {
 			var before = Level.mess;
 			Run("click " + button);
 			Assert.Equal(1 - before, Level.mess);
-			Assert.Equal(Level.mess, Ai("ai3me").interfShow);
-			Assert.Equal(Level.mess, Ai("Enemy").interfShow);
+			Assert.Equal(Level.mess, Host.Ai("ai3me").interfShow);
+			Assert.Equal(Level.mess, Host.Ai("Enemy").interfShow);
 		}
 	}
 
@@ -198,7 +197,7 @@ public class GameTests {
 		Run("key escape", "click Change Color", "click 160 10");
 		// x 110 + 160 + 3 = 273 and y -11 lie past the palette's edges and repeat: pixel (17, 117).
 		var picked = new Color(17 / 255f, 117 / 127f, 0.5f);
-		var me = Ai("ai3me");
+		var me = Host.Ai("ai3me");
 		Assert.Equal(picked, me.EnnColl);
 		Assert.Equal(picked.g, PlayerPrefs.GetFloat("Player colorg"));
 		AllColoured(me.gameObject, picked);

@@ -150,7 +150,7 @@ namespace UnityEngine {
 		// The keys the host presses in this frame.
 		public static List<string> keys = new List<string>();
 		public static bool GetKey (string name) { return keys.Contains(name); }
-		public static bool GetKeyDown (string name) { return keys.Contains(name); }
+		public static bool GetKeyDown (string name) { return GetKey(name); }
 		public static bool GetKey (KeyCode key) { return keys.Contains(key.ToString().ToLower()); }
 		public static bool GetKeyDown (KeyCode key) { return GetKey(key); }
 	}
