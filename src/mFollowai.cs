@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang;
 /// <summary>
 /// Drives one centipede: a chain of segments that each trail the one before at a fixed spacing, led
 /// by the point the brain object sets. The level is won when score t reaches TargetScore.
