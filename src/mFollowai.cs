@@ -26,7 +26,7 @@ public class mFollowai : MonoBehaviour {
 	public int messy = 1;
 	
 	public Transform head;
-	private Transform objectt; //this frame's head instance
+	private Transform headInstance; //this frame's head instance
 	public GameObject brain;
 	public GameObject MouseWorldPos;
 		
@@ -108,9 +108,9 @@ public class mFollowai : MonoBehaviour {
 
 		// A new head instance is spawned every frame and parented here; the last frame's one goes,
 		// so only one stands.
-		if(objectt != null)Destroy(objectt.gameObject);
-		objectt = (Transform)Instantiate(head, new Vector3(MouseWorldPos.transform.position.x, MouseWorldPos.transform.position.y, 10), Quaternion.identity);
-		objectt.parent = transform;
+		if(headInstance != null)Destroy(headInstance.gameObject);
+		headInstance = (Transform)Instantiate(head, new Vector3(MouseWorldPos.transform.position.x, MouseWorldPos.transform.position.y, 10), Quaternion.identity);
+		headInstance.parent = transform;
 
 		// Segment 0 trails the steering point and each later one trails the segment before, so
 		// order matters: i reads x[i-1] already updated this frame.
