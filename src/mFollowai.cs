@@ -242,10 +242,9 @@ public class mFollowai : MonoBehaviour {
 					// scored makes the high score get recorded once, even though OnGUI runs many
 					// times per frame.
 					if(scored == 0){
-						var mainass = GameObject.Find("Main Camera");
+						var mainCamera = GameObject.Find("Main Camera");
 						GUI.skin = PointSkin;
-						Highscore1 hscript = null;
-						hscript = (Highscore1) mainass.GetComponent("Highscore1");
+						Highscore1 hscript = (Highscore1) mainCamera.GetComponent("Highscore1");
 						Level2.sco = 1;
 						
 						Level2.Scoring();

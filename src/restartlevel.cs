@@ -33,9 +33,8 @@ public class restartlevel : MonoBehaviour {
 	public Color colorpick;
 	
 	public void Awake (){ //load the saved color
-		var mainass = GameObject.Find("Main Camera");
-			Highscore1 highscore = null;
-			highscore = (Highscore1)mainass.GetComponent("Highscore1");
+		var mainCamera = GameObject.Find("Main Camera");
+			Highscore1 highscore = (Highscore1)mainCamera.GetComponent("Highscore1");
 
 		mycolVariablea = PlayerPrefs.GetFloat("Player colora");
 		mycolVariableg = PlayerPrefs.GetFloat("Player colorg");
@@ -141,10 +140,9 @@ public class restartlevel : MonoBehaviour {
 			else{
 				Interf = 1;Level.mess = 0;Scr1.interfShow = 0;Scr2.interfShow = 0;
 			}
-			var mainass = GameObject.Find("Main Camera");
+			var mainCamera = GameObject.Find("Main Camera");
 			GUI.skin = PointSkin;
-			Highscore1 highscore = null;
-			highscore = (Highscore1)mainass.GetComponent("Highscore1");
+			Highscore1 highscore = (Highscore1)mainCamera.GetComponent("Highscore1");
 			// ws must be 0 for the online scores to be fetched.
 			if(GUI.Button(new Rect(xmain, ymain-220, 380, 120), "WorldScores") && ws == 0){
 				highscore.GetOnlineScore();//load worldscores
