@@ -66,9 +66,7 @@ public class mFollowai : MonoBehaviour {
 		EnnColl = new Color(Random.value, Random.value, Random.value);
 		
 
-		LevelManager = GameObject.Find("KeepThis");
-		LevelStuff Level1  = (LevelStuff) LevelManager.GetComponent(typeof(LevelStuff));
-		TargetScore = Level1.ScoreNeeded;
+		TargetScore = Level.ScoreNeeded;
 		Component[] test;
 		test = segmentObjhead.GetComponentsInChildren(typeof(Renderer));
 		for(var a = 0; a < test.Length; a++)test[a].renderer.material.color = EnnColl;
@@ -220,12 +218,11 @@ public class mFollowai : MonoBehaviour {
 				LevelStuff Level  = (LevelStuff) LevelManager.GetComponent(typeof(LevelStuff));
 				var targetlv = Level.myVariable;
 				var stringit = Level.stringToEdit;
-				LevelStuff Level2  = (LevelStuff) LevelManager.GetComponent(typeof(LevelStuff));
-				if((Level2.LevelCount > targetlv)){
+				if((Level.LevelCount > targetlv)){
 					// Only the player's centipede asks for a name, and scoreOntime keeps it from
 					// asking again after New Level is pressed.
 					if(guimessage == guimessagePlayer && scoreOntime == 0){ 
-					Level2.myVariableNew = Level2.LevelCount -1;
+					Level.myVariableNew = Level.LevelCount -1;
 					
 
 					float xmainz = (0* (Screen.width * 0.00125f));
@@ -237,17 +234,17 @@ public class mFollowai : MonoBehaviour {
 				GUI.Label(new Rect(xmainz+135, ymainz-50, Screen.width, 90),"Enter your name!!");
 					// The name field is limited to 13 characters.
 					stringit = GUI.TextField(new Rect(xmainz, ymainz, Screen.width, 90),stringit, 13);		
-					Level2.stringToEdit = stringit;
-					Level2.namer();
+					Level.stringToEdit = stringit;
+					Level.namer();
 					// scored makes the high score get recorded once, even though OnGUI runs many
 					// times per frame.
 					if(scored == 0){
 						var mainCamera = GameObject.Find("Main Camera");
 						GUI.skin = PointSkin;
 						Highscore1 hscript = (Highscore1) mainCamera.GetComponent("Highscore1");
-						Level2.sco = 1;
+						Level.sco = 1;
 						
-						Level2.Scoring();
+						Level.Scoring();
 						scored = 1;
 					}
 					}
@@ -265,16 +262,14 @@ public class mFollowai : MonoBehaviour {
 			if(GUI.Button(new Rect(xmain, ymain, 400, 80), "New Level")){
 				Application.LoadLevel(levelswitch);
 				scoreOntime =1;
-				LevelStuff LevelFin  = (LevelStuff) LevelManager.GetComponent(typeof(LevelStuff));
 					// A player win moves up a level; a win by the other centipede moves down.
-					if(guimessage == guimessagePlayer)LevelFin.LevelCount += 1; else LevelFin.LevelCount -= 1;	
+					if(guimessage == guimessagePlayer)Level.LevelCount += 1; else Level.LevelCount -= 1;	
 			}
 			GUI.skin = PointSkinShadow;
 			if(GUI.Button(new Rect(xmain+1, ymain, 400, 80), "New Level")){
 				Application.LoadLevel(levelswitch);
 				scoreOntime =1;
-				LevelStuff LevelFin  = (LevelStuff) LevelManager.GetComponent(typeof(LevelStuff));
-					if(guimessage == guimessagePlayer)LevelFin.LevelCount += 1; else LevelFin.LevelCount -= 1;	
+					if(guimessage == guimessagePlayer)Level.LevelCount += 1; else Level.LevelCount -= 1;	
 			}
 			GUI.skin = PointSkinShadow;
 			}
