@@ -67,9 +67,8 @@ public class mFollowai : MonoBehaviour {
 		
 
 		TargetScore = Level.ScoreNeeded;
-		Component[] test;
-		test = segmentObjhead.GetComponentsInChildren(typeof(Renderer));
-		for(var a = 0; a < test.Length; a++)test[a].renderer.material.color = EnnColl;
+		Component[] headRenderers = segmentObjhead.GetComponentsInChildren(typeof(Renderer));
+		for(var a = 0; a < headRenderers.Length; a++)headRenderers[a].renderer.material.color = EnnColl;
 		
 		// The arrays outlive obj, so the positions survive a rebuild after eat or eaten.
 		x = new float[400];
@@ -87,9 +86,8 @@ public class mFollowai : MonoBehaviour {
 			mc.scz = EnnColl.b;
 			mc.Recolor();
 		}
-		Component[] test1;
-		test1 = segmentObjend.GetComponentsInChildren(typeof(Renderer));
-		for(var a1 = 0; a1 < test1.Length; a1++)test1[a1].renderer.material.color = EnnColl;
+		Component[] endRenderers = segmentObjend.GetComponentsInChildren(typeof(Renderer));
+		for(var a1 = 0; a1 < endRenderers.Length; a1++)endRenderers[a1].renderer.material.color = EnnColl;
 	
 	}
 	    public void Update()

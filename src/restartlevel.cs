@@ -181,23 +181,20 @@ public class restartlevel : MonoBehaviour {
 					PlayerPrefs.SetFloat("Player colora", mycolVariablea);//save your color
 					PlayerPrefs.SetFloat("Player colorg", mycolVariableg);
 					PlayerPrefs.SetFloat("Player colorb", mycolVariableb);
-			Component[] test5;
-		test5 = segmentObjend.GetComponentsInChildren(typeof(Renderer));//apply color for trail
-		for(var an = 0; an < test5.Length; an++)test5[an].renderer.material.color = cenColor;
-				Component[] test4;//apply color for eye
-				Component[] test7;
-				test4 = segmentObjhead.GetComponentsInChildren(typeof(Renderer));
-				for(var a = 0; a < test4.Length; a++)test4[a].renderer.material.color = cenColor;
-					test7 = segmentpar.GetComponentsInChildren(typeof(Renderer));	
+		Component[] endRenderers = segmentObjend.GetComponentsInChildren(typeof(Renderer));//apply color for trail
+		for(var an = 0; an < endRenderers.Length; an++)endRenderers[an].renderer.material.color = cenColor;
+				Component[] headRenderers = segmentObjhead.GetComponentsInChildren(typeof(Renderer));//apply color for eye
+				for(var a = 0; a < headRenderers.Length; a++)headRenderers[a].renderer.material.color = cenColor;
+					Component[] segmentRenderers = segmentpar.GetComponentsInChildren(typeof(Renderer));	
 					// Assumes segmentpar holds two renderers per segment plus two more; fewer
 					// children would throw an index error.
 					for(var a2 = 0; a2 < mFollow.objects*2+2; a2++){
-			MeshColor mc = (MeshColor)test7[a2].GetComponent(typeof(MeshColor));
+			MeshColor mc = (MeshColor)segmentRenderers[a2].GetComponent(typeof(MeshColor));
 					mc.scx = cenColor.r;
 					mc.scy = cenColor.g;
 					mc.scz =cenColor.b;
 					mc.Recolor();//apply color for segments
-					((LineRenderer)test7[a2].GetComponent(typeof(LineRenderer))).material.color = cenColor;//apply color for thin line connecting segments
+					((LineRenderer)segmentRenderers[a2].GetComponent(typeof(LineRenderer))).material.color = cenColor;//apply color for thin line connecting segments
 
 				}
 			}
