@@ -205,7 +205,7 @@ namespace UnityEngine {
 		public static void SetString (string key, string value) { var prefs = Load(); prefs[key] = value; Save(prefs); }
 		public static string GetString (string key) { return Load().GetValueOrDefault(key, ""); }
 		public static void SetFloat (string key, float value) { SetString(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static float GetFloat (string key) { return GetString(key) == "" ? 0 : float.Parse(GetString(key), CultureInfo.InvariantCulture); }
+		public static float GetFloat (string key) { var value = GetString(key); return value == "" ? 0 : float.Parse(value, CultureInfo.InvariantCulture); }
 		public static void SetInt (string key, int value) { SetFloat(key, value); }
 		public static int GetInt (string key) { return (int)GetFloat(key); }
 		public static void DeleteKey (string key) { var prefs = Load(); prefs.Remove(key); Save(prefs); }
